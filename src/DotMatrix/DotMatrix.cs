@@ -128,7 +128,7 @@ namespace DotMatrix
             {
                 for (int j = 0; j < height; j++)
                 {
-                    bmp2.SetPixel(i, j, dotBackColor);
+                    bmp2.SetPixel(i, j, Color.Black);
                     g.FillRectangle(new SolidBrush(dotBackColor), new Rectangle(i * (dotSize + lineWidth), j * (dotSize + lineWidth), dotSize, dotSize));
                 }
             }
@@ -145,7 +145,7 @@ namespace DotMatrix
                 {
                     Brush b;
                     Color color = bmp2.GetPixel(i, j);
-                    if (color.ToArgb() == dotBackColor.ToArgb())
+                    if (color.ToArgb() == Color.Black.ToArgb())
                     {
                         b = new SolidBrush(dotBackColor);
                     }
@@ -238,12 +238,12 @@ namespace DotMatrix
                     if (c.ToArgb() != dotBackColor.ToArgb())
                     {
                         b = new SolidBrush(dotForeColor);
-                        bmp2.SetPixel(i, j, dotForeColor);
+                        bmp2.SetPixel(i, j, Color.White);
                     }
                     else
                     {
                         b = new SolidBrush(dotBackColor);
-                        bmp2.SetPixel(i, j, dotBackColor);
+                        bmp2.SetPixel(i, j, Color.Black);
                     }
                     g.FillRectangle(b, new Rectangle(i * (dotSize + lineWidth), j * (dotSize + lineWidth), dotSize, dotSize));
                 }
@@ -272,7 +272,7 @@ namespace DotMatrix
             {
                 for (int j = 0; j < height; j++)
                 {
-                    bmp2.SetPixel(i, j, dotBackColor);
+                    bmp2.SetPixel(i, j, Color.Black);
                     g.FillRectangle(new SolidBrush(dotBackColor), new Rectangle(i * (dotSize + lineWidth), j * (dotSize + lineWidth), dotSize, dotSize));
                 }
             }
