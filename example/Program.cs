@@ -41,8 +41,9 @@ namespace Example
             Console.WriteLine("CRC8:       0x{0:X2}", new CRC8().CalcuCRC8(read.data));
             Console.WriteLine("CRC16:      0x{0:X4}", new CRC16().CalcuCRC16(read.data));
             Console.WriteLine("CRC32:      0x{0:X8}", new CRC32().CalcuCRC32(read.data));
-            Console.WriteLine("CRC32/MPEG: 0x{0:X8}", new CRC32_2().CalcuCRC32(read.data));
-            Console.WriteLine("STM32 CRC:  0x{0:X8}", new CRC32_2().STM32_CRC32(read.data));
+            CRC32_2 crc32_2 = new CRC32_2();
+            Console.WriteLine("CRC32/MPEG: 0x{0:X8}", crc32_2.CalcuCRC32(read.data));
+            Console.WriteLine("STM32 CRC:  0x{0:X8}", crc32_2.STM32_CRC32(read.data));
 
             using (Bitmap bmp = new Bitmap(args[1]))
             {
