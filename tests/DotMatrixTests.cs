@@ -44,6 +44,7 @@ namespace Tests
             }
             src.SetPixel(0, 0, Color.Red);
             src.SetPixel(2, 1, Color.Black);
+            src.SetPixel(1, 0, Color.FromArgb(250, 250, 250));
 
             DotMatrix.DotMatrix dm = new DotMatrix.DotMatrix(3, 2, 3, 1, Color.Yellow, Color.White, Color.Gray);
             dm.ImportBmp(src);
@@ -54,7 +55,7 @@ namespace Tests
             Bitmap lcd = DotMatrix.DotMatrix.Create(src);
             Assert.Equal(new Size(15, 10), lcd.Size);
             AssertDots(lcd, 5, Color.GreenYellow, Color.Black,
-                new Point(0, 0), new Point(1, 0), new Point(2, 0), new Point(0, 1), new Point(1, 1));
+                new Point(1, 0), new Point(2, 0), new Point(0, 1), new Point(1, 1));
         }
 
         [Fact]

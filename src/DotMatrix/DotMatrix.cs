@@ -234,8 +234,9 @@ namespace DotMatrix
                 for (int j = 0; j < height && j < bmp.Height; j++)
                 {
                     c = bmp.GetPixel(i, j);
-                    ConvertGray(c);
-                    if (c.ToArgb() != dotBackColor.ToArgb())
+                    byte gray = ConvertGray(c);
+                    //灰度更接近前景色的为点亮
+                    if (Math.Abs(gray - ConvertGray(dotForeColor)) < Math.Abs(gray - ConvertGray(dotBackColor)))
                     {
                         b = new SolidBrush(dotForeColor);
                         bmp2.SetPixel(i, j, Color.White);

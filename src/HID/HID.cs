@@ -205,6 +205,10 @@ namespace HID
         /// 输出报告的长度
         /// </summary>
         public ushort OutputReportByteLength;
+        /// <summary>
+        /// 特征报告的长度
+        /// </summary>
+        public ushort FeatureReportByteLength;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]////用于扩展的
         public ushort[] Reserved;
 
