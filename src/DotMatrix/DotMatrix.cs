@@ -229,6 +229,7 @@ namespace DotMatrix
             Color c;
             Brush b;
             Graphics g = Graphics.FromImage(this.bmp);
+            byte foreGray = ConvertGray(dotForeColor), backGray = ConvertGray(dotBackColor);
             for (int i = 0; i < width && i < bmp.Width; i++)
             {
                 for (int j = 0; j < height && j < bmp.Height; j++)
@@ -236,7 +237,7 @@ namespace DotMatrix
                     c = bmp.GetPixel(i, j);
                     byte gray = ConvertGray(c);
                     //灰度更接近前景色的为点亮
-                    if (Math.Abs(gray - ConvertGray(dotForeColor)) < Math.Abs(gray - ConvertGray(dotBackColor)))
+                    if (Math.Abs(gray - foreGray) < Math.Abs(gray - backGray))
                     {
                         b = new SolidBrush(dotForeColor);
                         bmp2.SetPixel(i, j, Color.White);
