@@ -122,7 +122,7 @@ namespace CRC
             UInt32 crc = 0xFFFFFFFF;
             for (int i = 0; i < datas.Length; i++)
             {
-                crc = crc32tbl[((int)crc ^ datas[i]) & 0xff] ^ (crc >> 8);
+                crc = crc32tbl[(crc ^ datas[i]) & 0xff] ^ (crc >> 8);
             }
             return (crc ^ 0xFFFFFFFF);
         }

@@ -58,14 +58,12 @@ namespace CRC
         private byte CalcuCRC8_2(byte[] datas)
         {
             byte remainder = 0;
-            int len = datas.Length;
 
             for (int i = 0; i < datas.Length; ++i)
             {
                 remainder ^= datas[i];
 
-                /* 对数据的每一位做计
-                 * 算 */
+                /* 对数据的每一位做计算 */
                 for (byte bit = 0; bit < 8; ++bit)
                 {
                     if ((remainder & 1) != 0)
