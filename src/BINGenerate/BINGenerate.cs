@@ -89,7 +89,7 @@ namespace BINGenerate
                 stream.Close();
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -156,7 +156,7 @@ namespace BINGenerate
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             { }
             return isConvert;
         }
