@@ -209,7 +209,7 @@ namespace HID
         /// 特征报告的长度
         /// </summary>
         public ushort FeatureReportByteLength;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]////用于扩展的
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 17)]//用于扩展的
         public ushort[] Reserved;
 
         public ushort NumberLinkCollectionNodes;
@@ -245,7 +245,7 @@ namespace HID
     }
     public struct DEVICE_DCESCRIPTOR_STRUCT
     {
-        private byte blength;
+        private byte bLength;
         private byte bDescriptorType;
         private UInt16 bcdUSB;
         private byte bDeviceClass;
@@ -262,7 +262,7 @@ namespace HID
     }
     public struct ENDPOINT_DESCRIPTOR_STRUCT
     {
-        private byte bLegth;
+        private byte bLength;
         private byte bDescriptorType;
         private byte bEndpointAddress;
         private byte bmAttributes;
