@@ -136,7 +136,7 @@ namespace BINGenerate
                                 Array.Copy(bts, 84, bt, 0, 4);
                                 var startAddr = ((UInt32)bt[0] << 24) + (((UInt32)bt[1]) << 16) + ((UInt32)bt[2] << 8) + bt[3];
                                 Array.Copy(bts, 88, bt, 0, 4);
-                                int crc32 = (((int)bt[0] << 24) + ((int)bt[1] << 16) + ((int)bt[2] << 8) + bt[3]);
+                                int crc32 = ((bt[0] << 24) + (bt[1] << 16) + (bt[2] << 8) + bt[3]);
                                 bt = new byte[len];
                                 Array.Copy(bts, 92, bt, 0, len);
                                 crcCalcu = c.CalcuCRC32(bt);
@@ -194,7 +194,7 @@ namespace BINGenerate
                         Array.Copy(datas, 84, bt, 0, 4);
                         var startAddr = ((UInt32)bt[0] << 24) + (((UInt32)bt[1]) << 16) + ((UInt32)bt[2] << 8) + bt[3];
                         Array.Copy(datas, 88, bt, 0, 4);
-                        int crc32 = (((int)bt[0] << 24) + ((int)bt[1] << 16) + ((int)bt[2] << 8) + bt[3]);
+                        int crc32 = ((bt[0] << 24) + (bt[1] << 16) + (bt[2] << 8) + bt[3]);
                         bt = new byte[len];
                         Array.Copy(datas, 92, bt, 0, len);
                         crcCalcu = c.CalcuCRC32(bt);
